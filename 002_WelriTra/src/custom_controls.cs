@@ -1,0 +1,57 @@
+using System;
+using System.Windows.Forms;
+using System.Runtime.InteropServices;
+
+/// <summary>
+/// Text box that shows grey hint text while empty, using the edit control's cue banner message.
+/// </summary>
+public class CueTextBox : TextBox
+{
+    [DllImport("user32.dll", CharSet = CharSet.Unicode)]
+    extern static IntPtr SendMessage(IntPtr hWnd, int msg, IntPtr wp, IntPtr lp);
+    string mCue;
+
+    public string Cue
+    {
+        get { return mCue; }
+        set { mCue = value; updateCue(); }
+    }
+    private void updateCue()
+    {
+        // The message needs a native handle; a cue set before the handle exists is applied in
+        // OnHandleCreated.
+        if (!this.IsHandleCreated || string.IsNullOrEmpty(mCue)) return;
+        IntPtr mem = Marshal.StringToHGlobalUni(mCue);
+        // Passing 1 keeps the cue visible while the box has focus; the memory is freed straight
+        // after because the send call is synchronous.
+        SendMessage(this.Handle, 0x1501, (IntPtr)1, mem);
+        Marshal.FreeHGlobal(mem);
+    }
+    protected override void OnHandleCreated(EventArgs e)
+    {
+        base.OnHandleCreated(e);
+        updateCue();
+    }
+}
+/// <summary>
+/// Lets callers stop repainting during bulk edits; every BeginUpdate needs a matching EndUpdate or
+/// the box stays frozen.
+/// </summary>
+class MyRichTextBox : RichTextBox
+{
+    private const int WM_SETREDRAW = 0xB;
+
+    [DllImport("user32.dll")]
+    private static extern IntPtr SendMessage(IntPtr hWnd, int msg, IntPtr wp, IntPtr lp);
+
+    public void BeginUpdate()
+    {
+        SendMessage(this.Handle, WM_SETREDRAW, IntPtr.Zero, IntPtr.Zero);
+    }
+
+    public void EndUpdate()
+    {
+        SendMessage(this.Handle, WM_SETREDRAW, new IntPtr(1), IntPtr.Zero);
+
+    }
+}
