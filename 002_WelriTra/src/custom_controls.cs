@@ -2,6 +2,8 @@ using System;
 using System.Windows.Forms;
 using System.Runtime.InteropServices;
 
+namespace WelriTra;
+
 /// <summary>
 /// Text box that shows grey hint text while empty, using the edit control's cue banner message.
 /// </summary>

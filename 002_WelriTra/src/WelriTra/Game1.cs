@@ -289,7 +289,7 @@ namespace WelriTra
             // back to plain text.
             if (bColorize == true && xThisBatch != null)
             {
-                if (bColorize == true) xThisBatch.Render(spriteBatch, font, v2TextPos, 1, TextBatch.TextAlignment.TopLeft);
+                if (bColorize == true) xThisBatch.Render(spriteBatch, font, v2TextPos, 1, TextBatch.TextAlignment.TopLeft, 1f);
             }
             else if(bColorize == false) spriteBatch.DrawString(font, sNonColorized, v2TextPos, Color.White);
 
@@ -301,7 +301,7 @@ namespace WelriTra
             v2TextPos = new Vector2(25, 255);
             if (bColorize == true && xSourceBatch != null)
             {
-                if (bColorize == true) xSourceBatch.Render(spriteBatch, font, v2TextPos, 1, TextBatch.TextAlignment.TopLeft);
+                if (bColorize == true) xSourceBatch.Render(spriteBatch, font, v2TextPos, 1, TextBatch.TextAlignment.TopLeft, 1f);
             }
             else if (bColorize == false) spriteBatch.DrawString(font, sNonColorizedSource, v2TextPos, Color.White);
 

@@ -1158,7 +1158,7 @@ namespace WelriTra
             {
                 foreach (KeyValuePair<string, MiscText> xEntry in xSet.Value.dsxTexts)
                 {
-                    if (!xSourceGod.dsxTextCollections.ContainsKey(xSet.Key) || !xSourceGod.dsxTextCollections[xSet.Key].dsxTexts.ContainsKey(xEntry.Key) || MiscText.CompareVersions(xSourceGod.dsxTextCollections[xSet.Key].dsxTexts[xEntry.Key].sLatestEditIteration, xEntry.Value.sLatestEditIteration) > 0)
+                    if (!xSourceGod.dsxTextCollections.ContainsKey(xSet.Key) || !xSourceGod.dsxTextCollections[xSet.Key].dsxTexts.ContainsKey(xEntry.Key) || Dialogue.CompareVersions(xSourceGod.dsxTextCollections[xSet.Key].dsxTexts[xEntry.Key].sLatestEditIteration, xEntry.Value.sLatestEditIteration) > 0)
                     {
                         lsToBeRemoved.Add(xEntry.Key);
                         iRemoved++;

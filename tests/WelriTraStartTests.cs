@@ -1,0 +1,30 @@
+using System.Linq;
+using System.Collections.Generic;
+using System.Windows.Forms;
+using WelriTra;
+using Xunit;
+
+namespace TranslationSuite.Tests
+{
+    public class WelriTraStartTests
+    {
+        [Fact]
+        public void Start_ShowsTheEnglishCategoriesAndLoadsTheFirstEntry()
+        {
+            WelriTraProgram.Run(xForm =>
+            {
+                ComboBox cmbRegionID = Forms.Get<ComboBox>(xForm, "cmbRegionID");
+                Assert.Equal(new[] { "Items", "Menu" }, cmbRegionID.Items.Cast<KeyValuePair<string, MiscTextCollection>>().Select(kvp => kvp.Key));
+                Assert.Equal("Items", cmbRegionID.Text);
+                Assert.Equal("*AppleName", Forms.Get<ComboBox>(xForm, "cmbDialogueID").Text);
+                Assert.Equal("", Forms.Get<RichTextBox>(xForm, "sourceTextBox").Text);
+                Assert.Equal("The apple's name, shown in the inventory.", Forms.Get<RichTextBox>(xForm, "txtNotes").Text);
+
+                TextBatch xSource = xForm.theGame.xSourceBatch;
+                Assert.Equal("{c=item}Apple{/}", xSource.sOriginalText);
+                Assert.Equal("Apple", xSource.sCleanText);
+                Assert.Equal("", xForm.theGame.xThisBatch.sCleanText);
+            });
+        }
+    }
+}
