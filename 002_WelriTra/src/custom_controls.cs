@@ -1,4 +1,6 @@
 using System;
+using System.Drawing;
+using System.Text.RegularExpressions;
 using System.Windows.Forms;
 using System.Runtime.InteropServices;
 
@@ -55,5 +57,36 @@ class MyRichTextBox : RichTextBox
     {
         SendMessage(this.Handle, WM_SETREDRAW, new IntPtr(1), IntPtr.Zero);
 
+    }
+
+    /// <summary>
+    /// The colour of the selected character, given as the named colour of that value (Black, not
+    /// the box's WindowText), as the Windows control gives it. Mono's own getter gives the colour
+    /// of the character before when the selection ends the text, and Empty across a line break, so
+    /// the colour is read from the selection's RTF: the colour table entry that the first \cf
+    /// names, the first entry when there is none, the fore colour without a table.
+    /// </summary>
+    public new Color SelectionColor
+    {
+        get
+        {
+            string sRtf = SelectedRtf;
+            Color cColor = ForeColor;
+            Match xTable = Regex.Match(sRtf, @"\{\\colortbl ([^}]*)\}");
+            if (xTable.Success)
+            {
+                Match xIndex = Regex.Match(sRtf, @"(?<!\\)\\cf(\d+)");
+                Match xEntry = Regex.Matches(xTable.Groups[1].Value, @"\\red(\d+)\\green(\d+)\\blue(\d+);")[xIndex.Success ? int.Parse(xIndex.Groups[1].Value) : 0];
+                cColor = Color.FromArgb(int.Parse(xEntry.Groups[1].Value), int.Parse(xEntry.Groups[2].Value), int.Parse(xEntry.Groups[3].Value));
+            }
+            foreach (KnownColor enKnown in Enum.GetValues(typeof(KnownColor)))
+            {
+                Color cKnown = Color.FromKnownColor(enKnown);
+                if (!cKnown.IsSystemColor && cKnown.ToArgb() == cColor.ToArgb())
+                    return cKnown;
+            }
+            return cColor;
+        }
+        set { base.SelectionColor = value; }
     }
 }

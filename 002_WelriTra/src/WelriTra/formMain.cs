@@ -490,12 +490,16 @@ namespace WelriTra
 
         private void PlcHolderColor2_Click(object sender, EventArgs e)
         {
-
+            sourceTextBox.SelectionColor = cPlaceHolder2;
+            MosMos();
+            theGame.SetMosMos(targetTextBox.Text);
         }
 
         private void PlcHolderColor1_Click(object sender, EventArgs e)
         {
-
+            sourceTextBox.SelectionColor = cPlaceHolder1;
+            MosMos();
+            theGame.SetMosMos(targetTextBox.Text);
         }
 
         private void ConvertFrom_Click(object sender, EventArgs e)
@@ -1286,6 +1290,14 @@ namespace WelriTra
                     else if (acCol == "=green")
                     {
                         ColorUse = cGoodnews;
+                    }
+                    else if (acCol == "=ph1")
+                    {
+                        ColorUse = cPlaceHolder2;
+                    }
+                    else if (acCol == "=ph2")
+                    {
+                        ColorUse = cPlaceHolder1;
                     }
                 }
 
