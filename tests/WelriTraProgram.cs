@@ -1,4 +1,6 @@
 using System;
+using System.Collections.Generic;
+using System.Linq;
 using System.Reflection;
 using System.Runtime.ExceptionServices;
 using System.Runtime.InteropServices;
@@ -48,6 +50,21 @@ namespace TranslationSuite.Tests
                 xForm.theGame.Exit();
             };
             xTimer.Start();
+            // A message box that the test does not answer is closed here (Cancel), and fails it.
+            List<string> lsUnanswered = new List<string>();
+            Timer xWatchdog = new Timer();
+            xWatchdog.Interval = 2000;
+            xWatchdog.Tick += delegate
+            {
+                foreach (Form xBox in Application.OpenForms.Cast<Form>().ToList())
+                {
+                    if (xBox.GetType().Name != "MessageBoxForm" || xBox.DialogResult != DialogResult.None)
+                        continue;
+                    lsUnanswered.Add(Forms.Get<string>(xBox, "msgbox_text"));
+                    xBox.DialogResult = DialogResult.Cancel;
+                }
+            };
+            xWatchdog.Start();
             string[] asHostArgs = Environment.GetCommandLineArgs();
             mono_runtime_set_main_args(1, new[] { System.IO.Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "WelriTra.exe") });
             try
@@ -58,11 +75,13 @@ namespace TranslationSuite.Tests
             {
                 mono_runtime_set_main_args(asHostArgs.Length, asHostArgs);
                 xTimer.Dispose();
+                xWatchdog.Dispose();
                 ((formMain)xProgram.GetField("form").GetValue(null)).Dispose();
                 xProgram.GetField("form").SetValue(null, null);
             }
             if (xFailure != null)
                 ExceptionDispatchInfo.Capture(xFailure).Throw();
+            Assert.Empty(lsUnanswered);
         }
     }
 }

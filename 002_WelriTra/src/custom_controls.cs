@@ -63,20 +63,25 @@ class MyRichTextBox : RichTextBox
     /// The colour of the selected character, given as the named colour of that value (Black, not
     /// the box's WindowText), as the Windows control gives it. Mono's own getter gives the colour
     /// of the character before when the selection ends the text, and Empty across a line break, so
-    /// the colour is read from the selection's RTF: the colour table entry that the first \cf
-    /// names, the first entry when there is none, the fore colour without a table.
+    /// the colour is read from the selection's RTF: the colour table entry named by the last \cf
+    /// before the text (the first entry without one), or the fore colour when there is no table.
     /// </summary>
     public new Color SelectionColor
     {
         get
         {
             string sRtf = SelectedRtf;
+            int iColour = 0;
+            foreach (Match xWord in Regex.Matches(sRtf.Substring(sRtf.IndexOf(@"\pard")), @"\G\\([a-z]+)(\d*) ?"))
+            {
+                if (xWord.Groups[1].Value == "cf")
+                    iColour = int.Parse(xWord.Groups[2].Value);
+            }
             Color cColor = ForeColor;
             Match xTable = Regex.Match(sRtf, @"\{\\colortbl ([^}]*)\}");
             if (xTable.Success)
             {
-                Match xIndex = Regex.Match(sRtf, @"(?<!\\)\\cf(\d+)");
-                Match xEntry = Regex.Matches(xTable.Groups[1].Value, @"\\red(\d+)\\green(\d+)\\blue(\d+);")[xIndex.Success ? int.Parse(xIndex.Groups[1].Value) : 0];
+                Match xEntry = Regex.Matches(xTable.Groups[1].Value, @"\\red(\d+)\\green(\d+)\\blue(\d+);")[iColour];
                 cColor = Color.FromArgb(int.Parse(xEntry.Groups[1].Value), int.Parse(xEntry.Groups[2].Value), int.Parse(xEntry.Groups[3].Value));
             }
             foreach (KnownColor enKnown in Enum.GetValues(typeof(KnownColor)))

@@ -711,6 +711,7 @@ namespace WelriTra
 
         public void SaveLine(string sRegion, string sDialogue)
         {
+            btnSaveAll.ForeColor = Color.Red;
             btnSaveDialogue.ForeColor = Color.Black;
 
             MiscTextCollection newregion = new MiscTextCollection(); ;
