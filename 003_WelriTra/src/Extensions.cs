@@ -1,5 +1,8 @@
 using System;
+using System.Collections.Generic;
 using System.Drawing;
+using System.Linq;
+using System.Runtime.CompilerServices;
 using System.Windows.Forms;
 
 namespace WelriTra
@@ -24,16 +27,33 @@ namespace WelriTra.Localization
 {
     public static class RichTextBoxExtension
     {
+        private static ConditionalWeakTable<RichTextBox, List<KeyValuePair<string, Color>>> dlxRuns = new ConditionalWeakTable<RichTextBox, List<KeyValuePair<string, Color>>>();
+
         /// <summary>
-        /// Appends sText at the end of the box in cColor.
+        /// Appends sText at the end of the box in cColor, leaving the caret after it. Mono's
+        /// RichTextBox colours a range reliably only right after the range before it was coloured,
+        /// so the box is filled again with every run appended since it was last empty, and the runs
+        /// are coloured in order from the start.
         /// </summary>
         public static void AppendText(this RichTextBox xBox, string sText, Color cColor)
         {
-            xBox.SelectionStart = xBox.TextLength;
-            xBox.SelectionLength = 0;
-            xBox.SelectionColor = cColor;
-            xBox.AppendText(sText);
-            xBox.SelectionColor = xBox.ForeColor;
+            List<KeyValuePair<string, Color>> lxRuns = dlxRuns.GetOrCreateValue(xBox);
+            if (xBox.TextLength == 0)
+                lxRuns.Clear();
+            lxRuns.Add(new KeyValuePair<string, Color>(sText, cColor));
+
+            xBox.Text = string.Concat(lxRuns.Select(kvp => kvp.Key));
+            int iStart = 0;
+            foreach (KeyValuePair<string, Color> kvp in lxRuns)
+            {
+                if (kvp.Key.Length > 0)
+                {
+                    xBox.Select(iStart, kvp.Key.Length);
+                    xBox.SelectionColor = kvp.Value;
+                }
+                iStart += kvp.Key.Length;
+            }
+            xBox.Select(xBox.TextLength, 0);
         }
     }
 }
