@@ -31,6 +31,11 @@ namespace TranslationSuite.Tests
             }
         }
 
+        public static List<Form> UnansweredMessageBoxes()
+        {
+            return Application.OpenForms.Cast<Form>().Where(xBox => xBox.GetType().Name == "MessageBoxForm" && xBox.DialogResult == DialogResult.None).ToList();
+        }
+
         /// <summary>
         /// Runs xAction and answers each message box it opens with the next of the answers (OK once
         /// they run out); returns the texts of the boxes in the order they were shown.
@@ -43,10 +48,8 @@ namespace TranslationSuite.Tests
             xTimer.Interval = 50;
             xTimer.Tick += delegate
             {
-                foreach (Form xBox in Application.OpenForms.Cast<Form>().ToList())
+                foreach (Form xBox in UnansweredMessageBoxes())
                 {
-                    if (xBox.GetType().Name != "MessageBoxForm" || xBox.DialogResult != DialogResult.None)
-                        continue;
                     lsShown.Add(Get<string>(xBox, "msgbox_text"));
                     xBox.DialogResult = qenAnswers.Count > 0 ? qenAnswers.Dequeue() : DialogResult.OK;
                 }

@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.Linq;
 using System.Reflection;
 using System.Runtime.ExceptionServices;
 using System.Runtime.InteropServices;
@@ -56,10 +55,8 @@ namespace TranslationSuite.Tests
             xWatchdog.Interval = 2000;
             xWatchdog.Tick += delegate
             {
-                foreach (Form xBox in Application.OpenForms.Cast<Form>().ToList())
+                foreach (Form xBox in Forms.UnansweredMessageBoxes())
                 {
-                    if (xBox.GetType().Name != "MessageBoxForm" || xBox.DialogResult != DialogResult.None)
-                        continue;
                     lsUnanswered.Add(Forms.Get<string>(xBox, "msgbox_text"));
                     xBox.DialogResult = DialogResult.Cancel;
                 }
