@@ -56,6 +56,7 @@ namespace TranslationSuite.Tests
                 int iWidth = (int)xGame.font.MeasureString("aaa bbb ").X;
                 Assert.Equal("aaa bbb \nccc", xGame.ParseString("aaa bbb ccc", iWidth));
                 Assert.Equal("{c=item}aaa{/} bbb \nccc", xGame.ParseString("{c=item}aaa{/} bbb ccc", iWidth));
+                Assert.Equal("aaa bbbbbbbbbbbbbbbbbbbbbbbb\n", xGame.ParseString("aaa bbbbbbbbbbbbbbbbbbbbbbbb", iWidth));
             });
         }
 

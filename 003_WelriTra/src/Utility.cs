@@ -479,6 +479,7 @@ namespace WelriTra
                         sReturnString = sReturnString + sCutString + sCutS + "\n";
 
                         sCutString = "";
+                        sAddedString = "";
                         sParsedCutString = "";
                         
                         iLastEvenLengthIndex = iIndex;
