@@ -13,12 +13,12 @@ namespace TranslationSuite.Tests
         {
             WelriTraProgram.Run(xForm =>
             {
-                ComboBox cmbRegionID = Forms.Get<ComboBox>(xForm, "cmbRegionID");
+                ComboBox cmbRegionID = xForm.Get<ComboBox>("cmbRegionID");
                 Assert.Equal(new[] { "Items", "Menu" }, cmbRegionID.Items.Cast<KeyValuePair<string, MiscTextCollection>>().Select(kvp => kvp.Key));
                 Assert.Equal("Items", cmbRegionID.Text);
-                Assert.Equal("*AppleName", Forms.Get<ComboBox>(xForm, "cmbDialogueID").Text);
-                Assert.Equal("", Forms.Get<RichTextBox>(xForm, "sourceTextBox").Text);
-                Assert.Equal("The apple's name, shown in the inventory.", Forms.Get<RichTextBox>(xForm, "txtNotes").Text);
+                Assert.Equal("*AppleName", xForm.Get<ComboBox>("cmbDialogueID").Text);
+                Assert.Equal("", xForm.Editor().Text);
+                Assert.Equal("The apple's name, shown in the inventory.", xForm.Get<RichTextBox>("txtNotes").Text);
 
                 TextBatch xSource = xForm.theGame.xSourceBatch;
                 Assert.Equal("{c=item}Apple{/}", xSource.sOriginalText);

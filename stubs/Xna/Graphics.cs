@@ -33,6 +33,8 @@ namespace Microsoft.Xna.Framework.Graphics
 
         internal void ResizeBackBuffer(int iWidth, int iHeight)
         {
+            bmpBackBuffer.Dispose();
+            bmpFrontBuffer.Dispose();
             bmpBackBuffer = new Bitmap(iWidth, iHeight);
             bmpFrontBuffer = new Bitmap(iWidth, iHeight);
         }
