@@ -220,6 +220,7 @@ namespace TranslationSuite.Tests
         public void Project_SaveWritesTheTranslationAndLoadReadsItBack()
         {
             string sPath = Path.Combine(Path.GetTempPath(), "welritra-" + System.Guid.NewGuid().ToString("N") + ".vtf");
+            string sPartPath = sPath + ".part.vtf";
             try
             {
                 WelriTraProgram.Run(xForm =>
@@ -250,11 +251,29 @@ namespace TranslationSuite.Tests
                     Assert.Equal(new[] { "Items", "Menu" }, xForm.xLocalGod.dsxTextCollections.Keys.OrderBy(s => s));
                     Assert.Equal(Color.Black, xForm.Get<Button>("btnSaveAll").ForeColor);
                     Assert.StartsWith("Current Version: 0.571a (0.571a loaded)\nTotal Progress: 1 / 7", xForm.Info());
+
+                    // A project without the selected AppleName still updates Info.
+                    MiscTextGod xPart = new MiscTextGod();
+                    foreach (string[] asEntry in new[] { new[] { "Items", "BreadName" }, new[] { "Items", "PotionName" }, new[] { "Menu", "Continue" } })
+                    {
+                        if (!xPart.dsxTextCollections.ContainsKey(asEntry[0]))
+                            xPart.dsxTextCollections[asEntry[0]] = new MiscTextCollection();
+                        xPart.dsxTextCollections[asEntry[0]].dsxTexts[asEntry[1]] = xForm.xSourceGod.dsxTextCollections[asEntry[0]].dsxTexts[asEntry[1]].Copy();
+                    }
+                    using (BinaryWriter bw = new BinaryWriter(File.Create(sPartPath)))
+                    {
+                        bw.Write(1);
+                        xPart.Write(bw);
+                    }
+                    xOpen.FileName = sPartPath;
+                    Forms.Call(xForm, "openFileDialog1_FileOk", xOpen, new CancelEventArgs());
+                    Assert.Equal("Current Version: 0.571a (0.571a loaded)\nTotal Progress: 3 / 7 (42.86%)\nRegion Progress: 2 / 4 (50%)", xForm.Info());
                 });
             }
             finally
             {
                 File.Delete(sPath);
+                File.Delete(sPartPath);
             }
         }
 
@@ -288,6 +307,13 @@ namespace TranslationSuite.Tests
                 Assert.Equal("Apfel", xForm.Saved("Items", "AppleName").sUnparsedFullLine);
                 Assert.Null(xForm.Saved("Items", "BreadName"));
                 Assert.Equal("Bread", xForm.xCurrentDialogue_Source.sUnparsedFullLine);
+                Assert.Contains("Total Progress: 1 / 7 (14.29%)\nRegion Progress: 1 / 4 (25%)", xForm.Info());
+
+                xForm.Choose("cmbDialogueID", "AppleName");
+                xForm.Type("baum");
+                Forms.Answering(() => xForm.Choose("cmbDialogueID", "*BreadName"), DialogResult.Yes);
+                Assert.Equal("Apfelbaum", xForm.Saved("Items", "AppleName").sUnparsedFullLine);
+                Assert.Contains("Total Progress: 1 / 7", xForm.Info());
 
                 lsShown = Forms.Answering(() => xForm.Close(), DialogResult.No);
                 Assert.Equal(new[] { "If you exit now you'll lose unsaved progress! Are you sure you wish to exit?" }, lsShown);

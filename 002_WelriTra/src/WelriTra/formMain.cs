@@ -720,11 +720,19 @@ namespace WelriTra
                 xLocalGod.dsxTextCollections.Add(sRegion, newregion);
             }
 
+            if (!xLocalGod.dsxTextCollections[sRegion].dsxTexts.ContainsKey(sDialogue))
+            {
+                iTotalTranslatedStrings++;
+                iRegionTranslatedStrings++;
+            }
+
             xLocalGod.dsxTextCollections[sRegion].dsxTexts[sDialogue] = xCurrentDialogue_Target.Copy();
 
             RebindDialogueIDs();
 
             cmbDialogueID.Text = RemoveAsterisks(cmbDialogueID.Text);
+
+            UpdateInfo();
 
         }
 
@@ -843,6 +851,11 @@ namespace WelriTra
 
             RebindDialogueIDs();
 
+            iRegionStrings = xSourceGod.dsxTextCollections[cmbRegionID.Text].dsxTexts.Count;
+            iRegionTranslatedStrings = xLocalGod.dsxTextCollections[cmbRegionID.Text].dsxTexts.Count;
+
+            UpdateInfo();
+
             if (cmbRegionID.Text == "" || cmbDialogueID.Text == "" || !xLocalGod.dsxTextCollections.ContainsKey(cmbRegionID.Text) || !xLocalGod.dsxTextCollections[cmbRegionID.Text].dsxTexts.ContainsKey(cmbDialogueID.Text))
                 return;
 
@@ -852,12 +865,6 @@ namespace WelriTra
             MosMos();
 
             theGame.SetMosMos(targetTextBox.Text);
-
-
-            iRegionStrings = xSourceGod.dsxTextCollections[cmbRegionID.Text].dsxTexts.Count;
-            iRegionTranslatedStrings = xLocalGod.dsxTextCollections[cmbRegionID.Text].dsxTexts.Count;
-
-            UpdateInfo();
         }
 
         private void btnClearDialogue_Click(object sender, EventArgs e)
