@@ -37,12 +37,12 @@ namespace Microsoft.Xna.Framework
         }
 
         /// <summary>
-        /// Transforms the point by the matrix, as a row vector (x, y, 0, 1) times it.
+        /// Transforms the point by the matrix, as a row vector (x, y) times it.
         /// </summary>
         public static Vector2 Transform(Vector2 v2Position, Matrix xMatrix)
         {
-            return new Vector2(v2Position.X * xMatrix.M11 + v2Position.Y * xMatrix.M21 + xMatrix.M41,
-                v2Position.X * xMatrix.M12 + v2Position.Y * xMatrix.M22 + xMatrix.M42);
+            return new Vector2(v2Position.X * xMatrix.M11 + v2Position.Y * xMatrix.M21,
+                v2Position.X * xMatrix.M12 + v2Position.Y * xMatrix.M22);
         }
 
         public static Vector2 operator +(Vector2 v2A, Vector2 v2B)
@@ -135,7 +135,7 @@ namespace Microsoft.Xna.Framework
     }
 
     /// <summary>
-    /// Only the entries that a 2D rotation about Z and a translation use.
+    /// Only the entries that a 2D rotation about Z uses.
     /// </summary>
     public struct Matrix
     {
@@ -143,8 +143,6 @@ namespace Microsoft.Xna.Framework
         public float M12;
         public float M21;
         public float M22;
-        public float M41;
-        public float M42;
 
         public static Matrix CreateRotationZ(float fRadians)
         {
