@@ -190,7 +190,9 @@ namespace TranslationSuite.Tests
             WelriTraProgram.Run(xForm =>
             {
                 GroupBox grpInsertReference = xForm.Get<GroupBox>("grpInsertReference");
-                xForm.Type("Buy now");
+                xForm.Type("Buy now.");
+                xForm.SelectText(0, 3);
+                xForm.Press("ItemColor");
                 xForm.SelectText(4, 3);
                 xForm.Press("btnInsertReference");
                 Assert.True(grpInsertReference.Visible);
@@ -200,14 +202,15 @@ namespace TranslationSuite.Tests
                 xForm.Press("btnDoInsert");
 
                 Assert.False(grpInsertReference.Visible);
-                Assert.Equal("Buy [$LMenu|Continue]", xForm.Editor().Text);
-                Assert.Equal("Buy Continue", xForm.theGame.xThisBatch.sCleanText);
+                Assert.Equal("Buy [$LMenu|Continue].", xForm.Editor().Text);
+                Assert.Equal("{c=item}Buy{/} [$LMenu|Continue].", xForm.xCurrentDialogue_Target.sUnparsedFullLine);
+                Assert.Equal("Buy Continue.", xForm.theGame.xThisBatch.sCleanText);
 
                 xForm.Press("btnInsertReference");
                 xForm.Choose("cmbInsertRefCat", "Items");
                 xForm.Choose("cmbInsertRefID", "AppleName");
                 xForm.Press("btnDoInsert");
-                Assert.Equal("Buy [$LMenu|Continue]", xForm.Editor().Text);
+                Assert.Equal("Buy [$LMenu|Continue].", xForm.Editor().Text);
                 Assert.False(grpInsertReference.Visible);
 
                 xForm.Press("btnInsertReference");

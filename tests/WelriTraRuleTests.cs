@@ -25,6 +25,7 @@ namespace TranslationSuite.Tests
                 List<string> lsLines = asNames.Select(s => "a{c=" + s + "}bc{/}d").ToList();
                 lsLines.Add("{c=name}Ann{/} and {c=location}Bay{/}");
                 lsLines.Add("end in {c=item}x{/}");
+                lsLines.Add("{c=item}no closing tag");
                 foreach (string sLine in lsLines)
                 {
                     xForm.FillRichTextFromUnparsed(xForm.Editor(), sLine);
@@ -52,11 +53,15 @@ namespace TranslationSuite.Tests
                 Assert.Equal("(BAD ID), (BAD ID)", xGame.ParseString("[$LItems|Pear], [$LFood|AppleName]", 640));
                 Assert.Equal("Welcome! Fresh {c=item}Apple{/} today. Press (button) to buy.", xGame.ParseString("[$LMenu|ShopGreeting]", 640));
                 Assert.Equal("(button)(button) [ZBUTTON]", xGame.ParseString("[XBUTTON][Q10BUTTON] [ZBUTTON]", 640));
+                Assert.Equal("[$LItems] or x|y", xGame.ParseString("[$LItems] or x|y", 640));
 
                 int iWidth = (int)xGame.font.MeasureString("aaa bbb ").X;
                 Assert.Equal("aaa bbb \nccc", xGame.ParseString("aaa bbb ccc", iWidth));
                 Assert.Equal("{c=item}aaa{/} bbb \nccc", xGame.ParseString("{c=item}aaa{/} bbb ccc", iWidth));
-                Assert.Equal("aaa bbbbbbbbbbbbbbbbbbbbbbbb\n", xGame.ParseString("aaa bbbbbbbbbbbbbbbbbbbbbbbb", iWidth));
+                Assert.Equal("aaa \n{c=item}bbbbbbbbbbbbbbbbbbbbbbbb{/}\n", xGame.ParseString("aaa {c=item}bbbbbbbbbbbbbbbbbbbbbbbb{/}", iWidth));
+                // Pause tags take no width, and one left open is measured as text.
+                Assert.Equal("aaa bbb[p5] \nccc", xGame.ParseString("aaa bbb[p5] ccc", iWidth));
+                Assert.Equal("a[pb c", xGame.ParseString("a[pb c", iWidth));
             });
         }
 
@@ -77,6 +82,13 @@ namespace TranslationSuite.Tests
             Assert.Equal("abcd", xBatch.sCleanText);
             Assert.Equal(5, xBatch.GetTotalLength());
             Assert.Equal(2 * iLine, xBatch.iTextHeight);
+            int iAWidth = (int)xFont.MeasureString("a").X;
+            int iLineWidth = iAWidth + (int)xFont.MeasureString("b").X;
+            Assert.Equal(System.Math.Max(iLineWidth, (int)xFont.MeasureString("c").X + (int)xFont.MeasureString("d").X), xBatch.iTextWidth);
+
+            // Centring moves each line as a whole.
+            xBatch.MakeTextCentered(200);
+            Assert.Equal(new[] { (int)(100 - iLineWidth / 2f), (int)(100 - iLineWidth / 2f) + iAWidth }, xBatch.lxProcessedTexts.Take(2).Select(x => (int)x.v2Offset.X));
 
             Assert.Equal(new[] { Color.Red, Color.Red, Color.White }, new TextBatch(xFont, "{c=red}x{c=unknown}y{/}z", Color.White).lxProcessedTexts.Select(x => x.cColor));
         }
@@ -115,6 +127,24 @@ namespace TranslationSuite.Tests
             {
                 File.Delete(sPath);
             }
+        }
+
+        [Fact]
+        public void DeleteCategory_EmptiesItsTranslationsAndLeavesItUsable()
+        {
+            WelriTraProgram.Run(xForm =>
+            {
+                xForm.Type("Apfel");
+                xForm.Press("btnSaveDialogue");
+
+                Forms.Answering(() => Forms.Call(xForm, "btnDeleteRegion_Click", null, System.EventArgs.Empty), DialogResult.Yes, DialogResult.Yes);
+
+                Assert.Empty(xForm.xLocalGod.dsxTextCollections["Items"].dsxTexts);
+                Assert.Contains("Total Progress: 0 / 7", xForm.Info());
+                xForm.Choose("cmbRegionID", "Menu");
+                xForm.Choose("cmbRegionID", "Items");
+                Assert.Equal("*AppleName", xForm.Get<ComboBox>("cmbDialogueID").Items[0]);
+            });
         }
 
         [Fact]

@@ -24,8 +24,8 @@ public class CueTextBox : TextBox
     {
         // The message needs a native handle; a cue set before the handle exists is applied in
         // OnHandleCreated.
-        if (!this.IsHandleCreated || string.IsNullOrEmpty(mCue)) return;
-        IntPtr mem = Marshal.StringToHGlobalUni(mCue);
+        if (!this.IsHandleCreated) return;
+        IntPtr mem = Marshal.StringToHGlobalUni(mCue ?? "");
         // Passing 1 keeps the cue visible while the box has focus; the memory is freed straight
         // after because the send call is synchronous.
         SendMessage(this.Handle, 0x1501, (IntPtr)1, mem);
@@ -56,6 +56,7 @@ class MyRichTextBox : RichTextBox
     public void EndUpdate()
     {
         SendMessage(this.Handle, WM_SETREDRAW, new IntPtr(1), IntPtr.Zero);
+        this.Invalidate();
 
     }
 

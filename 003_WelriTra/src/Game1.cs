@@ -810,7 +810,7 @@ namespace WelriTra {
             int iEnd = p_sString.IndexOf("]", iStart);
             if (iEnd <= iStart) return p_sString;
 
-            int iDivide = p_sString.IndexOf("|", iStart);
+            int iDivide = p_sString.IndexOf("|", iStart, iEnd - iStart);
             if (iDivide <= iStart) return p_sString;
 
             //Find all instances of [$LX|X].
@@ -832,7 +832,7 @@ namespace WelriTra {
                 iEnd = p_sString.IndexOf("]", iStart);
                 if (iEnd <= iStart) { break; }
 
-                iDivide = p_sString.IndexOf("|", iStart);
+                iDivide = p_sString.IndexOf("|", iStart, iEnd - iStart);
                 if (iDivide <= iStart) { break; }
             }
 

@@ -32,7 +32,7 @@ namespace WelriTra
                 return false;
 
             FileStream fsNewFile = new FileStream("General.mopp", FileMode.Open, FileAccess.Read);
-            BinaryReader br = new BinaryReader(fsNewFile);
+            using BinaryReader br = new BinaryReader(fsNewFile);
 
             int iIteration = br.ReadInt32();
 

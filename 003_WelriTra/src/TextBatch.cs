@@ -112,18 +112,24 @@ namespace WelriTra
         }
 
         /// <summary>
-        /// Only X changes, so every strip is centred on its own and keeps its line's Y. For example
-        /// a width of 200 and a strip 80 wide give X = 100 - 40 = 60.
+        /// Only X changes, so each line is centred as a whole and its strips keep their Y and their
+        /// places in the line. For example a width of 200 and a line 80 wide give its first strip
+        /// X = 100 - 40 = 60, and a strip 30 into that line X = 90.
         /// </summary>
         public void MakeTextCentered(int iWidth)
         {
             int iMiddlePosition = iWidth / 2;
             iTextWidth = iWidth;
 
+            // The last strip of a line ends it, so its right edge is the line's width.
+            Dictionary<float, float> dffLineWidths = new Dictionary<float, float>();
+            foreach (TextItem item in lxProcessedTexts)
+                dffLineWidths[item.v2Offset.Y] = item.v2Offset.X + fontToUse.MeasureString(item.sText).X;
+
             float fOffset;
             foreach (TextItem item in lxProcessedTexts)
             {
-                fOffset = iMiddlePosition - (fontToUse.MeasureString(item.sText).X) / 2;
+                fOffset = iMiddlePosition - dffLineWidths[item.v2Offset.Y] / 2 + item.v2Offset.X;
                 item.v2Offset.X = (int)fOffset;
             }
         }
@@ -264,13 +270,13 @@ namespace WelriTra
 
             sCleanText = "";
             // sCleanText joins the strips with the newlines left out. The width is that of the
-            // widest single strip, measured without its X offset.
+            // widest line: the right edge of a strip, its X offset plus its measured width.
             for (int i = 0; i < lxProcessedTexts.Count; i++)
             {
                 sCleanText += lxProcessedTexts[i].sText;
 
                 // Get maximum width
-                int iEndPosition = (int)fontToUse.MeasureString(lxProcessedTexts[i].sText).X;
+                int iEndPosition = (int)lxProcessedTexts[i].v2Offset.X + (int)fontToUse.MeasureString(lxProcessedTexts[i].sText).X;
                 if (iEndPosition > iTextWidth)
                     iTextWidth = iEndPosition;
             }

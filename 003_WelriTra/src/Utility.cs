@@ -446,13 +446,11 @@ namespace WelriTra
 
                     i = sCutS.IndexOf("[p");
                     // This search runs before the i >= 0 check. If "[p" is missing, i is -1, so
-                    // the search starts at 0. If "[p" is found with no later "]", Remove gets a
-                    // negative count and throws.
+                    // the search starts at 0. A "[p" with no later "]" is measured as it is.
                     int i2 = sCutS.IndexOf("]", i + 1);
-                    if (i >= 0)
+                    if (i >= 0 && i2 >= 0)
                     {
-                        // The count i2 - i leaves the closing "]" in the measured copy.
-                        sCutS = sCutS.Remove(i, i2 - i);
+                        sCutS = sCutS.Remove(i, i2 - i + 1);
                     }
                 }
 
@@ -466,17 +464,17 @@ namespace WelriTra
                 {
                     bool bLongWord = false;
                     // A single word wider than the limit cannot fit on any line, so it is written
-                    // on its own line instead of rewinding forever.
-                    if (p_xFont.MeasureString(sCutS).X > p_iMaxLength)
+                    // on its own line instead of rewinding forever. Words before it on the line
+                    // are flushed first, and the word is read again on a fresh line.
+                    if (sCutString == "" && p_xFont.MeasureString(sCutS).X > p_iMaxLength)
                     {
                         bLongWord = true;
                     }
 
                     if (bLongWord)
                     {
-                        // Here the stripped sCutS is appended, so an overlong word loses its
-                        // markup in the output.
-                        sReturnString = sReturnString + sCutString + sCutS + "\n";
+                        // The word is appended as written, so it keeps its markup.
+                        sReturnString = sReturnString + sCutString + s + "\n";
 
                         sCutString = "";
                         sAddedString = "";

@@ -443,8 +443,8 @@ namespace WelriTra
             // A "]" before the marker, or none, ends parsing with the string unchanged.
             if (iSearchEnd <= iSearchBegin) return p_sString;
 
-            int iHeaderEnd = p_sString.IndexOf("|", iSearchBegin);
-            // The "|" is searched from the marker, so it may lie past the closing "]" of this tag.
+            int iHeaderEnd = p_sString.IndexOf("|", iSearchBegin, iSearchEnd - iSearchBegin);
+            // The "|" is searched only up to the closing "]", so a tag without one ends parsing.
             if (iHeaderEnd <= iSearchBegin) return p_sString;
 
             while (iSearchBegin >= 0 && iSearchEnd > iSearchBegin)
@@ -464,7 +464,7 @@ namespace WelriTra
                 iSearchEnd = p_sString.IndexOf("]", iSearchBegin);
                 if (iSearchEnd <= iSearchBegin) break;
 
-                iHeaderEnd = p_sString.IndexOf("|", iSearchBegin);
+                iHeaderEnd = p_sString.IndexOf("|", iSearchBegin, iSearchEnd - iSearchBegin);
                 if (iHeaderEnd <= iSearchBegin) break;
 
             }
@@ -620,10 +620,8 @@ namespace WelriTra
 
             font = FontManager.Reg7;
 
-            // Rebuilt from the text each batch already holds, without re-parsing against the new
-            // font's widths.
-            this.xSourceBatch = new TextBatch(font, xSourceBatch.sOriginalText, Color.White);
-            this.xThisBatch = new TextBatch(font, xThisBatch.sOriginalText, Color.White);
+            // Both texts are parsed again, so they wrap at the new font's widths.
+            SetRutSize(iRutWidth, iRutHeight, bColorize);
         }
     }
 }

@@ -113,8 +113,8 @@ namespace WelriTra
             get
             {
                 // The offset is subtracted from both positions, so the delta equals the raw
-                // movement minus the offset once more.
-                return v2MousePosScreen - new Vector2((float)lastms.X, (float)lastms.Y) - v2MouseOffset;
+                // movement.
+                return v2MousePosScreen - (new Vector2((float)lastms.X, (float)lastms.Y) - v2MouseOffset);
             }
         }
        

@@ -525,15 +525,21 @@ namespace WelriTra
         {
             if (MessageBox.Show("Are you sure you want to delete the dialogue?!!!", "WHAT?!", MessageBoxButtons.YesNo) == DialogResult.Yes)
             {
-                xLocalGod.dsxTextCollections[sCurrentRegion].dsxTexts.Remove(cmbDialogueID.Text);
+                if (xLocalGod.dsxTextCollections[sCurrentRegion].dsxTexts.Remove(cmbDialogueID.Text))
+                {
+                    iTotalTranslatedStrings--;
+                    iRegionTranslatedStrings--;
+                }
                 ClearDialogue();
                 RebindDialogueIDs();
+                UpdateInfo();
             }
         }
 
         /// <summary>
-        /// Refuses to remove the last remaining category or one that is not there. After removal,
-        /// the first remaining key becomes current.
+        /// Refuses to empty the only category or one that is not there. The category is emptied, not
+        /// removed, because every source category must have a local collection (see InitLoad). The
+        /// first key then becomes current.
         /// </summary>
         private void btnDeleteRegion_Click(object sender, EventArgs e)
         {
@@ -543,7 +549,8 @@ namespace WelriTra
                 {
                     if (xLocalGod.dsxTextCollections.Count <= 1 || !xLocalGod.dsxTextCollections.ContainsKey(cmbRegionID.Text))
                         return;
-                    xLocalGod.dsxTextCollections.Remove(cmbRegionID.Text);
+                    iTotalTranslatedStrings -= xLocalGod.dsxTextCollections[cmbRegionID.Text].dsxTexts.Count;
+                    xLocalGod.dsxTextCollections[cmbRegionID.Text] = new MiscTextCollection();
                     foreach (string s in xLocalGod.dsxTextCollections.Keys)
                     {
                         sCurrentRegion = s;
@@ -552,6 +559,7 @@ namespace WelriTra
                     cmbRegionID.Text = sCurrentRegion;
                     ClearDialogue();
                     RebindDialogueIDs();
+                    cmbRegionID_SelectedIndexChanged(null, null);
                 }
             }
         }
@@ -860,7 +868,7 @@ namespace WelriTra
                 return;
 
             
-            xCurrentDialogue_Target = xLocalGod.dsxTextCollections[cmbRegionID.Text].dsxTexts[cmbDialogueID.Text].Copy();
+            LoadNewDialogueLine(xLocalGod.dsxTextCollections[cmbRegionID.Text].dsxTexts[cmbDialogueID.Text].Copy());
 
             MosMos();
 
@@ -1038,13 +1046,13 @@ namespace WelriTra
                 int iInsertPoint = sourceTextBox.SelectionStart;
                 if (sourceTextBox.SelectionLength > 0)
                 {
-                    sourceTextBox.Text = sourceTextBox.Text.Remove(iInsertPoint, sourceTextBox.SelectionLength);
+                    sourceTextBox.SelectedText = "";
                     sourceTextBox.SelectionLength = 0;
                 }
 
                 // Inserts a reference of the form "[$Lcategory|id]" at the caret, replacing any
                 // selection. A reference to the entry being edited is not inserted.
-                sourceTextBox.Text = sourceTextBox.Text.Insert(iInsertPoint, "[$L" + cmbInsertRefCat.Text + "|" + cmbInsertRefID.Text + "]");
+                sourceTextBox.SelectedText = "[$L" + cmbInsertRefCat.Text + "|" + cmbInsertRefID.Text + "]";
 
                 MosMos();
 
@@ -1150,7 +1158,7 @@ namespace WelriTra
         void LoadEverything(string sPath)
         {
             FileStream fsIn = new FileStream(sPath, FileMode.Open, FileAccess.Read);
-            BinaryReader reader = new BinaryReader(fsIn);
+            using BinaryReader reader = new BinaryReader(fsIn);
 
             int iChecker = reader.ReadInt32();
             MiscTextGod.iLoadedIteration = iChecker; 
@@ -1231,8 +1239,13 @@ namespace WelriTra
                 int iMiddlePoint = indexEnd + 1;
                 // The tagged text ends at the next "{" after the tag, which is taken to be the
                 // closing "{/}". That three-character closer is why the code below removes 3
-                // characters and replaces indexEndEnd - indexStart + 3 characters.
+                // characters and replaces indexEndEnd - indexStart + 3 characters. A tag with no
+                // "{" after it is left as plain text.
                 int indexEndEnd = s.IndexOf("{", indexEnd);
+                if (indexEndEnd == -1)
+                {
+                    break;
+                }
                 int iNextLength = indexEndEnd - iMiddlePoint;
                 int iThisLength = indexEnd - indexStart;
 
