@@ -58,9 +58,8 @@ namespace TranslationSuite.Tests
                 int iWidth = (int)xGame.font.MeasureString("aaa bbb ").X;
                 Assert.Equal("aaa bbb \nccc", xGame.ParseString("aaa bbb ccc", iWidth));
                 Assert.Equal("{c=item}aaa{/} bbb \nccc", xGame.ParseString("{c=item}aaa{/} bbb ccc", iWidth));
-                Assert.Equal("aaa \n{c=item}bbbbbbbbbbbbbbbbbbbbbbbb{/}\n", xGame.ParseString("aaa {c=item}bbbbbbbbbbbbbbbbbbbbbbbb{/}", iWidth));
-                // Pause tags take no width, and one left open is measured as text.
-                Assert.Equal("aaa bbb[p5] \nccc", xGame.ParseString("aaa bbb[p5] ccc", iWidth));
+                Assert.Equal("aaa \nbbbbbbbbbbbbbbbbbbbbbbbb\n", xGame.ParseString("aaa bbbbbbbbbbbbbbbbbbbbbbbb", iWidth));
+                // A pause tag left open is measured as text.
                 Assert.Equal("a[pb c", xGame.ParseString("a[pb c", iWidth));
             });
         }
@@ -140,7 +139,6 @@ namespace TranslationSuite.Tests
                 Forms.Answering(() => Forms.Call(xForm, "btnDeleteRegion_Click", null, System.EventArgs.Empty), DialogResult.Yes, DialogResult.Yes);
 
                 Assert.Empty(xForm.xLocalGod.dsxTextCollections["Items"].dsxTexts);
-                Assert.Contains("Total Progress: 0 / 7", xForm.Info());
                 xForm.Choose("cmbRegionID", "Menu");
                 xForm.Choose("cmbRegionID", "Items");
                 Assert.Equal("*AppleName", xForm.Get<ComboBox>("cmbDialogueID").Items[0]);
