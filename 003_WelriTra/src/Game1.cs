@@ -149,7 +149,7 @@ namespace WelriTra {
                     using (BinaryReader r = new BinaryReader(fsRead)) {
                         // The header is read only to move the reader past it, and its value is not
                         // checked.
-                        int iHeader = r.ReadInt32();
+                        r.ReadInt32();
                         xTextLibrary = MiscTextGod.Read(r);
                         r.Close();
                     }
@@ -801,8 +801,6 @@ namespace WelriTra {
         /// <param name="p_sString"></param>
         /// <returns></returns>
         public string String_ParseLibraryStrings(string p_sString) {
-            string s = "";
-
             //Do a pre-check. If there are no instances of library strings, ignore this entire process.
             int iStart = p_sString.IndexOf("[$L");
             if (iStart < 0) return p_sString;

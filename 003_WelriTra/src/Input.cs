@@ -38,7 +38,6 @@ namespace WelriTra
         //square select
         public Rectangle GetSelectionRec()
         {
-            Rectangle rec;
             // Min and Max make the rectangle valid whichever way the drag goes. Example: down at
             // (50,40), now at (10,90) gives X 10, Y 40, width 40, height 50. Each value is
             // truncated to int before the subtraction.
@@ -47,8 +46,7 @@ namespace WelriTra
             int selection_width_x = (int)Math.Max(this.v2MouseDownAt.X, this.v2MousePosWorld.X) - selection_x;
             int selection_width_y = (int)Math.Max(this.v2MouseDownAt.Y, this.v2MousePosWorld.Y) - selection_y;
             
-            rec = new Rectangle(selection_x, selection_y, selection_width_x, selection_width_y);
-            return rec;
+            return new Rectangle(selection_x, selection_y, selection_width_x, selection_width_y);
         }
 
         public void Update()

@@ -34,7 +34,7 @@ namespace WelriTra
             FileStream fsNewFile = new FileStream("General.mopp", FileMode.Open, FileAccess.Read);
             using BinaryReader br = new BinaryReader(fsNewFile);
 
-            int iIteration = br.ReadInt32();
+            br.ReadInt32();
 
             br.Close();
 

@@ -167,16 +167,13 @@ namespace WelriTra
         {
             fontToUse = font;
 
-            string sULTRATESTING = p_sSourceText;
-
-            string sBackupText = sULTRATESTING;
+            string sBackupText = p_sSourceText;
             string sWorkingText = sBackupText; // we're going to hack this one up
             sOriginalText = p_sSourceText;
             bool bKeepGoing = true;
 
             Vector2 v2RunningOffset = Vector2.Zero;
 
-            int iLastEndPosition = 0;
             Color cCurrentColor = p_cMainColor;
 
             while (bKeepGoing)
@@ -199,8 +196,6 @@ namespace WelriTra
                 {
                     AddTextStrip(sPreMatch, cCurrentColor, v2RunningOffset, out v2RunningOffset);
                 }
-
-                string sCommand = sWorkingText.Substring(iStart, iEnd - iStart + 1);
 
                 string sType = sWorkingText.Substring(iStart + 1, 1);
                 string sValue = sWorkingText.Substring(iStart + 2, iEnd - iStart - 2);
@@ -261,8 +256,6 @@ namespace WelriTra
                     cCurrentColor = p_cMainColor;
             }
 
-            string sPost = sBackupText.Substring(iLastEndPosition);
-
             // Even empty input yields one strip. Later code reads the last strip without checking
             // for an empty list.
             if (sWorkingText != "" || lxProcessedTexts.Count == 0)
@@ -284,8 +277,7 @@ namespace WelriTra
 
             // The height is the bottom edge of the last strip: its Y offset plus its measured
             // height.
-            int iLastBit = (int)fontToUse.MeasureString(lxProcessedTexts[lxProcessedTexts.Count - 1].sText).Y + (int)(lxProcessedTexts[lxProcessedTexts.Count - 1].v2Offset.Y);
-            iTextHeight = iLastBit;
+            iTextHeight = (int)fontToUse.MeasureString(lxProcessedTexts[lxProcessedTexts.Count - 1].sText).Y + (int)(lxProcessedTexts[lxProcessedTexts.Count - 1].v2Offset.Y);
 
             iTextPosition = sBackupText.Length;
         }
@@ -307,7 +299,6 @@ namespace WelriTra
             p_font = fontToUse;
 
             Vector2 v2Align = Vector2.Zero;
-            string sLastString = lxProcessedTexts[lxProcessedTexts.Count - 1].sText;
 
             // The alignment origin comes from the whole block's size, so all strips move together.
             // For example Center on a 120 by 40 block gives an origin of (60, 20).
@@ -491,13 +482,9 @@ namespace WelriTra
         {
             fontToUse = font;
 
-            string sULTRATESTING = p_sSourceText;
-
-            string sWorkingText = sULTRATESTING; // we're going to hack this one up
+            string sWorkingText = p_sSourceText; // we're going to hack this one up
             sOriginalText = p_sSourceText;
             bool bKeepGoing = true;
-
-            int iLastEndPosition = sWorkingText.IndexOf("+b");
 
             while (bKeepGoing)
             {
@@ -514,10 +501,8 @@ namespace WelriTra
 
                 int iNextStart = sWorkingText.IndexOf("{", iEnd);
 
-                int iMatchLength = iNextStart - iRunningOffset;
                 int iTagLength = iEnd - iStart;
 
-                string sTag = sWorkingText.Substring(iStart, iEnd - iStart);
                 string sType = sWorkingText.Substring(iStart + 1, 1);
                 string sValue = sWorkingText.Substring(iStart + 2, iEnd - iStart - 2);
                 string sClip = sWorkingText.Substring(iRunningOffset, iNextStart - iRunningOffset);

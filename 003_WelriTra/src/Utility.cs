@@ -56,7 +56,6 @@ namespace WelriTra
         /// </summary>
         public static byte CreateByteMask(params bool[] baTrueBytes)
         {
-            byte[] iaTemp = new byte[baTrueBytes.Length];
             byte iMask = 0;
 
             for (int i = 0; i < baTrueBytes.Length && i < 8; i++)
@@ -306,7 +305,7 @@ namespace WelriTra
         /// </summary>
         public static Vector2 PointToVector2(Point knark)
         {
-            return new Vector2((float)knark.X, (float)knark.Y);
+            return new Vector2(knark.X, knark.Y);
         }
 
 
@@ -406,7 +405,6 @@ namespace WelriTra
         {
             int iLastEvenLengthIndex = 0;
             int iIndex = 0;
-            int iStartIndex = 0;
             string sReturnString = "";
             string sAddedString = "";
 

@@ -62,7 +62,7 @@ namespace CharacterRegionGenerator
                     {
                         // A leading 32-bit value comes before the data DialogueGod.Read parses; it
                         // is read and discarded so parsing starts after it.
-                        int i = br.ReadInt32();
+                        br.ReadInt32();
                         dg = DialogueGod.Read(br);
                         br.Close();
                     }
@@ -85,7 +85,7 @@ namespace CharacterRegionGenerator
                     {
                         // The same leading 32-bit value as in the dialogue file, skipped before
                         // MiscTextGod.Read.
-                        int i = br.ReadInt32();
+                        br.ReadInt32();
                         mtg = MiscTextGod.Read(br);
                         br.Close();
                     }

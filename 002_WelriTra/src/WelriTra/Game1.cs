@@ -435,7 +435,6 @@ namespace WelriTra
         /// </summary>
         public string String_ParseLibraryStrings(string p_sString)
         {
-            string output = "";
             int iSearchBegin = p_sString.IndexOf("[$L");
             if (iSearchBegin < 0) return p_sString;
 

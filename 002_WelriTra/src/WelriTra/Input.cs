@@ -42,14 +42,11 @@ namespace WelriTra
         /// </summary>
         public Rectangle GetSelectionRec()
         {
-            Rectangle rOut;
             int X = (int)Math.Min(v2MouseDownAt.X, v2MousePosWorld.X);
             int Y = (int)Math.Min(v2MouseDownAt.Y, v2MousePosWorld.Y);
             int W = (int)Math.Max(v2MouseDownAt.X, v2MousePosWorld.X) - X;
             int H = (int)Math.Max(v2MouseDownAt.Y, v2MousePosWorld.Y) - Y;
-            rOut = new Rectangle(X, Y, W, H);
-
-            return rOut;
+            return new Rectangle(X, Y, W, H);
         }
         public void Update()
         {
@@ -63,7 +60,7 @@ namespace WelriTra
 
                 // Screen position is relative to the drawing surface, so the offset of that
                 // surface is subtracted from the raw mouse coordinates.
-                v2MousePosScreen = new Vector2((float)thisms.X, (float)thisms.Y) - v2MouseOffset;
+                v2MousePosScreen = new Vector2(thisms.X, thisms.Y) - v2MouseOffset;
             #endregion
         }
 
@@ -114,7 +111,7 @@ namespace WelriTra
             {
                 // The offset is subtracted from both positions, so the delta equals the raw
                 // movement.
-                return v2MousePosScreen - (new Vector2((float)lastms.X, (float)lastms.Y) - v2MouseOffset);
+                return v2MousePosScreen - (new Vector2(lastms.X, lastms.Y) - v2MouseOffset);
             }
         }
        

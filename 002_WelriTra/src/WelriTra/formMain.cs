@@ -115,7 +115,6 @@ namespace WelriTra
 
             bAbortRebind = true;
 
-            string iPrevRegion = cmbRegionID.Text;
             string sPrevString = RemoveAsterisks(cmbDialogueID.Text);
             cmbDialogueID.Items.Clear();
 
@@ -158,7 +157,7 @@ namespace WelriTra
             string path = Application.StartupPath + '/' + "defaultEnglish.vtf";
             BinaryReader reader = new BinaryReader(new FileStream(path, FileMode.Open));
 
-            int iIteration = reader.ReadInt32(); //throwaway right now... can be used for patches
+            reader.ReadInt32(); //throwaway right now... can be used for patches
 
             xSourceGod = MiscTextGod.Read(reader);
 
@@ -212,10 +211,9 @@ namespace WelriTra
 
         public void UpdateInfo()
         {
-            string sInfo = "";
             // If either count is 0, the division gives NaN, which is shown as the percentage.
-            double dTotal = (double)iTotalTranslatedStrings / (double)iTotalStrings;
-            double dRegion = (double)iRegionTranslatedStrings / (double)iRegionStrings;
+            double dTotal = (double)iTotalTranslatedStrings / iTotalStrings;
+            double dRegion = (double)iRegionTranslatedStrings / iRegionStrings;
             dTotal *= 100;
             dRegion *= 100;
 
@@ -264,7 +262,6 @@ namespace WelriTra
 
             targetTextBox.Clear();
             string sAnswer = xCurrentDialogue_Target.sUnparsedFullLine;
-            string sFake = "";
 
 
             xCurrentDialogue_Target.sUnparsedFullLine = sAnswer;
@@ -581,10 +578,9 @@ namespace WelriTra
 
             btnSaveDialogue.ForeColor = Color.Black;
 
-            MiscTextCollection newregion = new MiscTextCollection(); ;
             if (!xLocalGod.dsxTextCollections.ContainsKey(cmbRegionID.Text))
             {
-                xLocalGod.dsxTextCollections.Add(cmbRegionID.Text, newregion);
+                xLocalGod.dsxTextCollections.Add(cmbRegionID.Text, new MiscTextCollection());
             }
 
 
@@ -722,10 +718,9 @@ namespace WelriTra
             btnSaveAll.ForeColor = Color.Red;
             btnSaveDialogue.ForeColor = Color.Black;
 
-            MiscTextCollection newregion = new MiscTextCollection(); ;
             if (!xLocalGod.dsxTextCollections.ContainsKey(sRegion))
             {
-                xLocalGod.dsxTextCollections.Add(sRegion, newregion);
+                xLocalGod.dsxTextCollections.Add(sRegion, new MiscTextCollection());
             }
 
             if (!xLocalGod.dsxTextCollections[sRegion].dsxTexts.ContainsKey(sDialogue))
@@ -1160,8 +1155,7 @@ namespace WelriTra
             FileStream fsIn = new FileStream(sPath, FileMode.Open, FileAccess.Read);
             using BinaryReader reader = new BinaryReader(fsIn);
 
-            int iChecker = reader.ReadInt32();
-            MiscTextGod.iLoadedIteration = iChecker; 
+            MiscTextGod.iLoadedIteration = reader.ReadInt32();
 
             xLocalGod = MiscTextGod.Read(reader);
 
@@ -1214,14 +1208,10 @@ namespace WelriTra
         public void FillRichTextFromUnparsed(RichTextBox xRich, string sSource)
         {
             string s = sSource;
-            string sOriginal = s;
-
-            Dictionary<int, string> dsEndPoints = new Dictionary<int, string>();
 
             bool bLoop = true;
 
             xRich.Clear();
-            int iTest = s.IndexOf("+b");
 
             string sOriginalLine = s;
             sOriginalLine = theGame.String_ParseLibraryStrings(sOriginalLine);
@@ -1247,17 +1237,11 @@ namespace WelriTra
                     break;
                 }
                 int iNextLength = indexEndEnd - iMiddlePoint;
-                int iThisLength = indexEnd - indexStart;
 
-                string ac = s.Substring(indexStart, indexEnd - indexStart);
                 string acCommand = s.Substring(indexStart + 1, 1);
                 string acCol = s.Substring(indexStart + 2, indexEnd - indexStart - 2);
 
                 String sText = s.Substring(iMiddlePoint, indexEndEnd - iMiddlePoint);
-
-                //we gotta clear these commands out
-                string s3 = s.Remove(indexEndEnd, 3);
-                s3 = s3.Remove(indexStart, indexEnd - indexStart);
 
                 string sJustText = s.Substring(iLastSubset, indexStart - iLastSubset);
 
@@ -1322,9 +1306,6 @@ namespace WelriTra
                     }
                 }
 
-                string sActualText = "";
-                sActualText += sText;
-
                 string sEmptySpace = "";
                 int it2 = 0;
 
@@ -1343,13 +1324,9 @@ namespace WelriTra
                 //Replace the tagged part with blanks of the same length, so later positions stay the same
                 s = s.ReplaceFirst(s.Substring(indexStart, indexEndEnd - indexStart + 3), sEmptySpace);
 
-                // Keyed by the position of the closing tag. If two tags closed at the same
-                // position, the later entry would overwrite the earlier one.
-                dsEndPoints[indexEndEnd] = sActualText;
-
                 
                 xRich.AppendText(sJustText, Color.Black);
-                xRich.AppendText(sActualText, ColorUse);
+                xRich.AppendText(sText, ColorUse);
 
 
             }
