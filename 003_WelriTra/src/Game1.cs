@@ -564,9 +564,9 @@ namespace WelriTra {
         /// reads as a block delimiter, so library tags have to be expanded before variables.
         /// </summary>
         public string ParseString(string s, int iLength) {
-            s = Program.IDontGiveAFuck().String_ParseLibraryStrings(s);
-            s = Program.IDontGiveAFuck().Dialogue_ParseVariables(s);
-            s = Program.IDontGiveAFuck().String_ParseButtons(s);
+            s = Program.GetGame().String_ParseLibraryStrings(s);
+            s = Program.GetGame().Dialogue_ParseVariables(s);
+            s = Program.GetGame().String_ParseButtons(s);
             s = Utility.String_CutToSize(s, iLength, font);
             return s;
         }
@@ -891,19 +891,19 @@ namespace WelriTra {
                         iDelayProgress = 0;
                     } else {
                         //Find the first delay that is larger than or equal to the fast forward delay. Default = 100.
-                        int iSetAModerateNumber = 1000000;
+                        int iNextHardPause = 1000000;
                         foreach (KeyValuePair<int,int> dii in diiDelays) {
                             // Only delays of 100 or more count here, so short [pN] delays are
                             // jumped over. Keys below iLineProgress are already behind the reader.
-                            if (dii.Key >= iLineProgress && dii.Value >= 100 && dii.Key < iSetAModerateNumber)
-                                iSetAModerateNumber = dii.Key;
+                            if (dii.Key >= iLineProgress && dii.Value >= 100 && dii.Key < iNextHardPause)
+                                iNextHardPause = dii.Key;
                         }
-                        if (iSetAModerateNumber >= 1000000) {
+                        if (iNextHardPause >= 1000000) {
                             bInstant = true;
                             if (xMos != null) xMos.CancelOverride();
                         } else {
                             //Set the progress to the delay - 1 (so it advances inward).
-                            iLineProgress = (iSetAModerateNumber - 1);
+                            iLineProgress = (iNextHardPause - 1);
                         }
                     }
                 } else {

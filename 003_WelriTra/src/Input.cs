@@ -43,10 +43,10 @@ namespace WelriTra
             // truncated to int before the subtraction.
             int selection_x = (int)Math.Min(this.v2MouseDownAt.X,this.v2MousePosWorld.X);
             int selection_y = (int)Math.Min(this.v2MouseDownAt.Y, this.v2MousePosWorld.Y);
-            int selection_width_x = (int)Math.Max(this.v2MouseDownAt.X, this.v2MousePosWorld.X) - selection_x;
-            int selection_width_y = (int)Math.Max(this.v2MouseDownAt.Y, this.v2MousePosWorld.Y) - selection_y;
+            int selection_width = (int)Math.Max(this.v2MouseDownAt.X, this.v2MousePosWorld.X) - selection_x;
+            int selection_height = (int)Math.Max(this.v2MouseDownAt.Y, this.v2MousePosWorld.Y) - selection_y;
             
-            return new Rectangle(selection_x, selection_y, selection_width_x, selection_width_y);
+            return new Rectangle(selection_x, selection_y, selection_width, selection_height);
         }
 
         public void Update()

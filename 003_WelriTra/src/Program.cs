@@ -27,7 +27,7 @@ namespace WelriTra
         /// <summary>
         /// Gives other code access to the running game through the static form.
         /// </summary>
-        public static Game1 IDontGiveAFuck()
+        public static Game1 GetGame()
         {
             return form.theGame;
         }

@@ -382,7 +382,7 @@ namespace WelriTra
             }
         }
 
-        public string GetLastString__()
+        public string GetCleanText()
         {
             return sCleanText;
         }

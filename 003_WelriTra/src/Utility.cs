@@ -282,30 +282,30 @@ namespace WelriTra
 
 
         /// <summary>
-        /// Point Vector2ToPoint(Vector2 knark)
+        /// Point Vector2ToPoint(Vector2 v2Vector)
         /// ---
         /// Converts Vector2 position variables to integer-based Point datatype.
         /// 
         /// Good when wanting to take snapshots of positions of sprites during gameplay.
         /// 
         /// </summary>
-        public static Point Vector2ToPoint(Vector2 knark)
+        public static Point Vector2ToPoint(Vector2 v2Vector)
         {
             // The cast truncates toward zero, so -0.5 becomes 0 and 1.9 becomes 1.
-            return new Point((int)knark.X, (int)knark.Y);
+            return new Point((int)v2Vector.X, (int)v2Vector.Y);
         }
 
         /// <summary>
-        /// Vector2 PointToVector2(Point knark)
+        /// Vector2 PointToVector2(Point xPoint)
         /// ----
         /// Converts integer-based Point datatype to Vector2 position variables.
         /// 
         /// Good when wanting to take snapshots of positions of sprites during gameplay.
         /// 
         /// </summary>
-        public static Vector2 PointToVector2(Point knark)
+        public static Vector2 PointToVector2(Point xPoint)
         {
-            return new Vector2(knark.X, knark.Y);
+            return new Vector2(xPoint.X, xPoint.Y);
         }
 
 

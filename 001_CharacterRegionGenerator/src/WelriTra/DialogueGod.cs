@@ -40,10 +40,10 @@ namespace WelriTra
             // Enumeration order is not guaranteed to match insertion order, so files may differ
             // byte for byte even when the data is equal.
             bw.Write(this.dsxDialogueCollections.Count );
-            foreach (KeyValuePair<string, DialogueCollection> kvpSchedules in this.dsxDialogueCollections)
+            foreach (KeyValuePair<string, DialogueCollection> kvpCollection in this.dsxDialogueCollections)
             {
-                bw.Write(kvpSchedules.Key);
-                kvpSchedules.Value.Write(bw);
+                bw.Write(kvpCollection.Key);
+                kvpCollection.Value.Write(bw);
             }
         }
 
@@ -73,13 +73,13 @@ namespace WelriTra
             }
 
             sxData.sLanguage = br.ReadString();
-            int iCountEdits = br.ReadInt32();
-            for (int i = 0; i < iCountEdits; i++)
+            int iCollectionCount = br.ReadInt32();
+            for (int i = 0; i < iCollectionCount; i++)
             {
-                string sVersion = br.ReadString();
+                string sKey = br.ReadString();
                 // The indexer is used rather than Add, so a repeated collection key keeps the last
                 // collection read instead of throwing.
-                sxData.dsxDialogueCollections[sVersion] = DialogueCollection.Read(br);
+                sxData.dsxDialogueCollections[sKey] = DialogueCollection.Read(br);
             }
 
             return sxData;

@@ -337,8 +337,8 @@ namespace WelriTra
         /// </summary>
         public string ParseString(string s, int iLength)
         {
-            s = Program.IDontGiveAFuck().String_ParseLibraryStrings(s);
-            s = Program.IDontGiveAFuck().String_ParseButtons(s);
+            s = Program.GetGame().String_ParseLibraryStrings(s);
+            s = Program.GetGame().String_ParseButtons(s);
             s = Utility.String_CutToSize(s, iLength, font);
             return s;
         }
@@ -503,12 +503,12 @@ namespace WelriTra
                     {
                         break;
                     }
-                    string iBigString = sChecking.Substring(iIfStart, (iCheckEnd - iIfStart) + 1);
+                    string sBlock = sChecking.Substring(iIfStart, (iCheckEnd - iIfStart) + 1);
 
-                    string iBlockOut = Dialogue_ParseVariables_ReplaceBlock(iBigString);
+                    string sBlockOut = Dialogue_ParseVariables_ReplaceBlock(sBlock);
 
                     sChecking = sChecking.Remove(iIfStart, iCheckEnd - iIfStart + 1);
-                    sChecking = sChecking.Insert(iIfStart, iBlockOut);
+                    sChecking = sChecking.Insert(iIfStart, sBlockOut);
                 }
             }
             catch

@@ -567,7 +567,7 @@ namespace WelriTra
             this.btnDoInsert.TabIndex = 34;
             this.btnDoInsert.Text = "Insert Reference";
             this.btnDoInsert.UseVisualStyleBackColor = true;
-            this.btnDoInsert.Click += new System.EventHandler(this.button1_Click);
+            this.btnDoInsert.Click += new System.EventHandler(this.btnDoInsert_Click);
             // 
             // cmbInsertRefID
             // 

@@ -1033,7 +1033,7 @@ namespace WelriTra
             grpInsertReference.Visible = true;
         }
 
-        private void button1_Click(object sender, EventArgs e)
+        private void btnDoInsert_Click(object sender, EventArgs e)
         {
 
             if (cmbInsertRefCat.Text != sCurrentRegion || cmbInsertRefID.Text != sCurrentDialogue)
@@ -1181,9 +1181,9 @@ namespace WelriTra
 
                 // Removal is done after the inner loop finishes, because removing keys from a
                 // Dictionary while enumerating it throws. The list is cleared for each category.
-                foreach (string sDialougeID in lsToBeRemoved)
+                foreach (string sDialogueID in lsToBeRemoved)
                 {
-                    xSet.Value.dsxTexts.Remove(sDialougeID);
+                    xSet.Value.dsxTexts.Remove(sDialogueID);
                 }
                 lsToBeRemoved.Clear();
             }
