@@ -21,7 +21,7 @@ namespace WelriTra
 		public Dictionary<string, MiscTextCollection> dsxTextCollections = new Dictionary<string, MiscTextCollection>();
 
 		public string sLanguage = "english";
-		public string sVersion = "0.571a";
+		public string sVersion = CurrentVersion;
 
         public static int iLoadedIteration = -1;
 
